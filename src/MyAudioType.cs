@@ -1,0 +1,8 @@
+/// <summary>
+/// Music or sound effect.
+/// </summary>
+public enum MyAudioType
+{
+    Bgm,
+    SE
+}

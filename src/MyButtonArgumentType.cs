@@ -1,0 +1,9 @@
+/// <summary>
+/// The argument a button sends with its message.
+/// </summary>
+public enum MyButtonArgumentType
+{
+    None,
+    Int,
+    String
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// When a button acts: on press, on release or on click.
+/// </summary>
+public enum MyButtonTimingType
+{
+    OnPress,
+    OnRelease,
+    OnClick
+}
