@@ -38,11 +38,11 @@ public abstract class EngineTest : IDisposable
         return output.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
     }
 
-    protected static void RunFrames(float seconds, float frameTime = 0.1f)
+    protected static void RunFrames(float seconds)
     {
-        for (float time = 0f; time < seconds - 0.001f; time += frameTime)
+        for (float time = 0f; time < seconds - 0.001f; time += 0.1f)
         {
-            Host.Frame(frameTime);
+            Host.Frame(0.1f);
         }
     }
 }
