@@ -33,7 +33,7 @@ namespace UnityEngine
 
         public bool isPlaying
         {
-            get { return Host.now - playedAt < clip.length || loop && !double.IsNaN(playedAt); }
+            get { return !double.IsNaN(playedAt) && (loop || Host.now - playedAt < clip.length); }
         }
 
         public void Play()
