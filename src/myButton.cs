@@ -209,9 +209,7 @@ public class MyButton : MonoBehaviour
 
         if (argumentType != MyButtonArgumentType.None)
         {
-            // A String argument that is empty sends nothing at all, not even a call without an
-            // argument.
-            if (argumentType == MyButtonArgumentType.String && !MyMethod.IsEmpty(stringArg))
+            if (argumentType == MyButtonArgumentType.String)
             {
                 targetObj.SendMessage(functionName, stringArg);
             }
@@ -292,12 +290,11 @@ public class MyButton : MonoBehaviour
     {
         bool isChanged = true;
 
-        // The new target object is only taken when the target type differs; passing the same type
-        // keeps the old object.
+        // The new target object is always taken; the lookup below runs only when the type differs.
+        this.targetObj = targetObj;
         if (this.targetType != targetType)
         {
             this.targetType = targetType;
-            this.targetObj = targetObj;
         }
         else
         {

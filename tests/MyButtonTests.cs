@@ -53,10 +53,14 @@ public class MyButtonTests : EngineTest
         buttonObj.SendMessage("OnClick");
         button.SetIntArgument(9);
         buttonObj.SendMessage("OnClick");
+        var other = new GameObject("Other").AddComponent<Receiver>();
+        button.SetMethod(MyButtonTargetType.ObjectSelect, other.gameObject, null, MyButtonArgumentType.Int, null, 8);
+        buttonObj.SendMessage("OnClick");
         button.SetMethod(MyButtonTargetType.Parrent, null, null, MyButtonArgumentType.String, "abc");
         buttonObj.SendMessage("OnClick");
 
         Assert.Equal(new object[] { null, 7, 9, "abc" }, receiver.received);
+        Assert.Equal(new object[] { 8 }, other.received);
     }
 
     [Fact]
